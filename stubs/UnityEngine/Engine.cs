@@ -1,8 +1,8 @@
 // A plain stand-in for the Unity engine: its loop, which the start drives. A level is built by the
 // code that the start registers for it; a frame runs a pending level load, then Start, Update,
 // physics, OnGUI and destruction. Physics is boxes in x and y: bodies move by their velocity,
-// touching pairs get OnCollisionEnter, and a body inside a wall (a collider without a Rigidbody)
-// steps back and bounces. Input, Application and PlayerPrefs are here too.
+// touching pairs get OnCollisionEnter, and a body that runs into a wall (a collider without a
+// Rigidbody) steps back and bounces; one that was already inside moves freely, so it can come out. Input, Application and PlayerPrefs are here too.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -136,18 +136,16 @@ namespace UnityEngine {
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider a = colliders[i], b = colliders[j];
 					Rigidbody ra = a.rigidbody, rb = b.rigidbody;
-					Vector3 d = a.transform.position - b.transform.position;
-					Vector3 sa = a.transform.lossyScale, sb = b.transform.lossyScale;
-					float ox = (Math.Abs(sa.x) + Math.Abs(sb.x)) / 2 - Math.Abs(d.x);
-					float oy = (Math.Abs(sa.y) + Math.Abs(sb.y)) / 2 - Math.Abs(d.y);
-					if ((ra == null && rb == null) || ox <= 0 || oy <= 0)
+					float ox, oy;
+					if ((ra == null && rb == null) || !Overlap(a.transform.position, a, b, out ox, out oy))
 						continue;
 					Tuple<Collider, Collider> pair = Tuple.Create(a, b);
 					now.Add(pair);
 					if (!touching.Contains(pair))
 						starts.Add(pair);
 					Rigidbody body = rb == null ? ra : ra == null ? rb : null;
-					if (body != null && before.ContainsKey(body)) {
+					if (body != null && before.ContainsKey(body)
+						&& !(body == ra ? Overlap(before[body], a, b, out _, out _) : Overlap(before[body], b, a, out _, out _))) {
 						body.transform.position = before[body];
 						if (ox < oy)
 							body.velocity.x = -body.velocity.x;
@@ -161,6 +159,15 @@ namespace UnityEngine {
 				Collide(pair.Item1.gameObject, pair.Item2.gameObject);
 				Collide(pair.Item2.gameObject, pair.Item1.gameObject);
 			}
+		}
+
+		// Whether collider a, were it at position, overlaps b, and by how much on each axis.
+		static bool Overlap(Vector3 position, Collider a, Collider b, out float ox, out float oy) {
+			Vector3 d = position - b.transform.position;
+			Vector3 sa = a.transform.lossyScale, sb = b.transform.lossyScale;
+			ox = (Math.Abs(sa.x) + Math.Abs(sb.x)) / 2 - Math.Abs(d.x);
+			oy = (Math.Abs(sa.y) + Math.Abs(sb.y)) / 2 - Math.Abs(d.y);
+			return ox > 0 && oy > 0;
 		}
 
 		static void Collide(GameObject go, GameObject other) {
