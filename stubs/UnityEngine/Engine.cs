@@ -2,7 +2,8 @@
 // code that the start registers for it; a frame runs a pending level load, then Start, Update,
 // physics, OnGUI and destruction. Physics is boxes in x and y: bodies move by their velocity,
 // touching pairs get OnCollisionEnter, and a body that runs into a wall (a collider without a
-// Rigidbody) steps back and bounces; one that was already inside moves freely, so it can come out. Input, Application and PlayerPrefs are here too.
+// Rigidbody) steps back and bounces; one that was already inside moves freely, so it can come
+// out. Input, Application and PlayerPrefs are here too.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -59,10 +60,7 @@ namespace UnityEngine {
 				string level = pending;
 				pending = null;
 				foreach (GameObject o in objects.ToList()) {
-					Transform root = o.transform;
-					while (!(root.up is null))
-						root = root.up;
-					if (!kept.Contains(root.gameObject))
+					if (o.transform.up is null && !kept.Contains(o))
 						Kill(o);
 				}
 				Load(level);
@@ -87,14 +85,13 @@ namespace UnityEngine {
 				if (s.started && s.enabled)
 					Send(s, "OnGUI", null);
 			}
-			for (int i = dying.Count - 1; i >= 0; i--) {
-				float left = dying[i].Value - Time.deltaTime;
-				GameObject go = dying[i].Key;
-				dying.RemoveAt(i);
-				if (left <= 0)
-					Kill(go);
+			List<KeyValuePair<GameObject, float>> waiting = dying.ToList();
+			dying.Clear();
+			foreach (KeyValuePair<GameObject, float> d in waiting) {
+				if (d.Value - Time.deltaTime <= 0)
+					Kill(d.Key);
 				else
-					dying.Insert(i, new KeyValuePair<GameObject, float>(go, left));
+					dying.Add(new KeyValuePair<GameObject, float>(d.Key, d.Value - Time.deltaTime));
 			}
 		}
 
