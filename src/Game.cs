@@ -71,8 +71,10 @@ public class Game : MonoBehaviour {
 		
 			last_score += 1;
 			// The step is scaled by deltaTime, so with small gaps only the +1 moves it, counting
-			// up one per step.
+			// up one per step; a slow frame's step stops at the real score.
 			last_score -= (int)((last_score - score) * Time.deltaTime * 10);
+			if (last_score > score)
+				last_score = score;
 			guiScore.text = "Score: " + last_score;
 		}
 		scoredelay -= Time.deltaTime;

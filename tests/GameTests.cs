@@ -202,14 +202,21 @@ public class GameTests {
 		Play();
 		Frames(120);
 		Assert.Equal(2, Game.score);
+		// A slow frame while the shown score trails a hatch's 10 points.
+		Put(One<FriendSpawn>().egg, Tagged("Friend")[0].transform.position);
+		Engine.Frame();
+		Time.deltaTime = 0.2f;
+		Engine.Frame();
+		Time.deltaTime = 1f / 60;
+		Assert.Equal(12, Game.score);
 		foreach (GameObject friend in Tagged("Friend"))
 			Object.Destroy(friend);
 		Frames(2);
 		Assert.Equal(2, Game.gamestate);
-		Assert.Equal(2, PlayerPrefs.GetInt("highscorePos1"));
+		Assert.Equal(12, PlayerPrefs.GetInt("highscorePos1"));
 		Frames(60);
 		Game game = One<Game>();
-		Assert.Equal("Final score: 2", game.guiFinalScore.text);
+		Assert.Equal("Final score: 12", game.guiFinalScore.text);
 		Assert.True(game.guiGameOver.enabled);
 		Engine.Frame(true, true);
 		Frames(31);
