@@ -57,11 +57,12 @@ public class Friend : MonoBehaviour {
 		// waiting for input.
 		float running = spd * 5;
 		bool input = Input.GetButton("Fire1");
+		GameObject target = plr;
 		
 		if (egg != null) {
 			float dist = Vector3.Distance(transform.position, egg.transform.position );
 			if(dist < 1.5f) {
-				plr = egg;
+				target = egg;
 				localspd = running;
 				input = true;
 			}
@@ -73,17 +74,17 @@ public class Friend : MonoBehaviour {
 			if(enemy != null) {
 				float dist = Vector3.Distance(transform.position, enemy.transform.position );
 				if(dist < 1.5f) {
-					plr = enemy;
+					target = enemy;
 					localspd = running;
 					input = true;
 				}
 			}
 		}
 		
-		if(input && plr != null) {
+		if(input && target != null) {
 			Vector3 velo;
 			Vector3 tempv = transform.position;
-			velo = new Vector3(-(tempv.x-plr.transform.position.x), -(transform.position.y-plr.transform.position.y),0);
+			velo = new Vector3(-(tempv.x-target.transform.position.x), -(transform.position.y-target.transform.position.y),0);
 			velo.Normalize();
 			velo *= localspd;	
 			// Friends converge twice as fast as enemies, at rate 2 per second.
@@ -100,8 +101,8 @@ public class Friend : MonoBehaviour {
 		if(collision.gameObject.tag == "Enemy") {
 			
 			Vector3 smaller = transform.localScale;
-			// Friends die only when not invincible, but the last-enemy bonus of 100 is still
-			// checked on every such hit.
+			// Friends die only when not invincible; the last-enemy bonus of 100 comes only when the
+			// hit also kills the enemy.
 			if(smaller.x <= collision.gameObject.transform.localScale.x + 0.2f) {
 				if(Game.invinsible_timer <= 0) {
 					misc.DieEffect(gameObject);
@@ -109,7 +110,7 @@ public class Friend : MonoBehaviour {
 				
 				// The colliding enemy may still be counted here, so a count of 1 or fewer means it
 				// is the last enemy.
-				if(misc.CountTags("Enemy") <= 1) {
+				if(misc.CountTags("Enemy") <= 1 && collision.gameObject.transform.localScale.x <= smaller.x + 0.2f) {
 					Game.score += 100;
 				}
 			}
