@@ -6,9 +6,11 @@ public class dontDestroy : MonoBehaviour {
 
 	void Start () {
 		var checkDupes = null as GameObject;
-		// Finds an existing object by this name; a duplicate left from an earlier scene destroys
+		// Finds another object by this name, kept from an earlier scene; then this copy destroys
 		// itself, so one music player persists.
-		checkDupes = GameObject.Find(name);
+		foreach (dontDestroy other in FindObjectsOfType<dontDestroy>())
+			if (other != this && other.name == name)
+				checkDupes = other.gameObject;
 		
 		if (checkDupes != null && checkDupes != gameObject)
 			Destroy(gameObject);
