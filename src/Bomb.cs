@@ -30,8 +30,7 @@ public class Bomb : MonoBehaviour {
 			GameObject[] enemy = GameObject.FindGameObjectsWithTag("Enemy");
 			foreach (GameObject e in enemy) {
 				Vector3 dist = e.transform.position - transform.position;
-				float dist_magn = dist.magnitude;
-				if (dist_magn < wave) {
+				if (dist.magnitude < wave) {
 					// DieEffect spawns its effect at this object's position, so the bomb is
 					// briefly moved onto the enemy and then moved back.
 					transform.position += dist;

@@ -32,7 +32,7 @@ public class Egg : MonoBehaviour {
 			Rigidbody clone = (Rigidbody) Instantiate(FX.rigidbody, transform.position, transform.rotation);
 			Destroy(clone.gameObject, 1.0f);
 			
-			Rigidbody clone2 = (Rigidbody) Instantiate(friend, transform.position, transform.rotation);
+			Instantiate(friend, transform.position, transform.rotation);
 			Destroy(gameObject);
 			Game.score += 10;
 		}
@@ -42,7 +42,7 @@ public class Egg : MonoBehaviour {
 			Rigidbody clone = (Rigidbody) Instantiate(FX.rigidbody, transform.position, transform.rotation);
 			Destroy(clone.gameObject, 1.0f);
 			
-			Rigidbody clone2 = (Rigidbody) Instantiate(enemy, transform.position, transform.rotation);
+			Instantiate(enemy, transform.position, transform.rotation);
 			Destroy(gameObject);
 		}
 	}

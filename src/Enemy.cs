@@ -68,9 +68,8 @@ public class Enemy : MonoBehaviour {
 		bool egg_bool = true;
 		if (plr != null) {
 			float dist = Vector3.Distance(transform.position, plr.transform.position );
-			float dist2;
 			if(egg != null && Game.invinsible_timer <= 0) {
-				dist2 = Vector3.Distance(transform.position, egg.transform.position );
+				float dist2 = Vector3.Distance(transform.position, egg.transform.position );
 				// The egg is chased when within 5 units, or whenever enemies are no more numerous
 				// than friends.
 				if(dist2 < 5 || Game.enemies_amount <= Game.friends_amount) {
@@ -110,9 +109,7 @@ public class Enemy : MonoBehaviour {
 				}
 			}
 			
-			Vector3 velo;
-			Vector3 tempv = transform.position;
-			velo = new Vector3(-(tempv.x-plr.transform.position.x-randomPath.x), -(transform.position.y-plr.transform.position.y-randomPath.y),0);
+			Vector3 velo = new Vector3(-(transform.position.x-plr.transform.position.x-randomPath.x), -(transform.position.y-plr.transform.position.y-randomPath.y),0);
 			velo.Normalize();
 			velo *= localspd;
 			

@@ -54,8 +54,7 @@ public class EnemySpawn : MonoBehaviour {
 					timer = 0;
 					amount--;
 					misc.RandomVel();
-					Rigidbody clone;
-					clone = (Rigidbody) Instantiate(enemy, transform.position, transform.rotation);
+					Instantiate(enemy, transform.position, transform.rotation);
 					// Delay in samples; at 44.1 kHz this is about 2 seconds.
 					audio.Play(88200);
 				}

@@ -82,9 +82,7 @@ public class Friend : MonoBehaviour {
 		}
 		
 		if(input && target != null) {
-			Vector3 velo;
-			Vector3 tempv = transform.position;
-			velo = new Vector3(-(tempv.x-target.transform.position.x), -(transform.position.y-target.transform.position.y),0);
+			Vector3 velo = new Vector3(-(transform.position.x-target.transform.position.x), -(transform.position.y-target.transform.position.y),0);
 			velo.Normalize();
 			velo *= localspd;	
 			// Friends converge twice as fast as enemies, at rate 2 per second.

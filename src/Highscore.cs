@@ -42,12 +42,12 @@ public class Highscore : MonoBehaviour {
 						GUI.Box(new Rect (Screen.width /2 -75, Screen.height /2 -112 + 32*i, 150, 24), string.Empty);
 					}
 					else {
-						GUI.Box(new Rect (Screen.width /2 -75, Screen.height /2 -112 + 32*i, 150, 24), (string.Empty + PlayerPrefs.GetInt("highscorePos" + i)));
+						GUI.Box(new Rect (Screen.width /2 -75, Screen.height /2 -112 + 32*i, 150, 24), PlayerPrefs.GetInt("highscorePos" + i).ToString());
 					}
 					once = true;
 				}
 				else {
-					GUI.Box(new Rect (Screen.width /2 -75, Screen.height /2 -112 + 32*i, 150, 24), (string.Empty + PlayerPrefs.GetInt("highscorePos" + i)));
+					GUI.Box(new Rect (Screen.width /2 -75, Screen.height /2 -112 + 32*i, 150, 24), PlayerPrefs.GetInt("highscorePos" + i).ToString());
 				}
 			}
 		}

@@ -30,10 +30,8 @@ using UnityEngine;
 			float min = 9999;
 			foreach (GameObject item in array) {
 				Vector3 temp = item.transform.position - transform.position;
-				float helper = temp.x * temp.x;
-				float helper2 = temp.y * temp.y;
 				// Squared distance in x and y only; z is ignored and the square root is not taken.
-				float nearest_distance = helper+helper2;
+				float nearest_distance = temp.x * temp.x + temp.y * temp.y;
 				if(nearest_distance < min) {
 					min = nearest_distance;
 					nearest = item;

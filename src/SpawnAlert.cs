@@ -24,12 +24,11 @@ public class SpawnAlert : MonoBehaviour {
 		timer += Time.deltaTime;
 		if (timer >= 2.0f)
 		{
-			Rigidbody rb = Instantiate(enemy, transform.position, transform.rotation) as Rigidbody;
+			Instantiate(enemy, transform.position, transform.rotation);
 			Rigidbody fx = Instantiate(spawnfx, transform.position, transform.rotation) as Rigidbody;
 			// The effect object is destroyed one second after spawning.
 			Destroy(fx.gameObject, 1f);
 			Destroy (gameObject);
 		}
-		GameObject smallest = misc.NearestWithTag("SpawnAlert");
 	}
 }

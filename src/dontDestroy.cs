@@ -5,7 +5,7 @@ public class dontDestroy : MonoBehaviour {
 	public AudioSource bgm;
 
 	void Start () {
-		var checkDupes = null as GameObject;
+		GameObject checkDupes = null;
 		// Finds another object by this name, kept from an earlier scene; then this copy destroys
 		// itself, so one music player persists.
 		foreach (dontDestroy other in FindObjectsOfType<dontDestroy>())
