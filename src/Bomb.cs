@@ -27,8 +27,8 @@ public class Bomb : MonoBehaviour {
 			if (wave > 10)
 				Destroy(gameObject);
 			
-			GameObject[] enemy = GameObject.FindGameObjectsWithTag("Enemy");
-			foreach (GameObject e in enemy) {
+			GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+			foreach (GameObject e in enemies) {
 				Vector3 dist = e.transform.position - transform.position;
 				if (dist.magnitude < wave) {
 					// DieEffect spawns its effect at this object's position, so the bomb is

@@ -65,55 +65,55 @@ public class Enemy : MonoBehaviour {
 		}
 		
 		float localspd = spd;
-		bool egg_bool = true;
+		bool not_chasing_egg = true;
 		if (plr != null) {
 			float dist = Vector3.Distance(transform.position, plr.transform.position );
 			if(egg != null && Game.invinsible_timer <= 0) {
-				float dist2 = Vector3.Distance(transform.position, egg.transform.position );
+				float egg_dist = Vector3.Distance(transform.position, egg.transform.position );
 				// The egg is chased when within 5 units, or whenever enemies are no more numerous
 				// than friends.
-				if(dist2 < 5 || Game.enemies_amount <= Game.friends_amount) {
+				if(egg_dist < 5 || Game.enemies_amount <= Game.friends_amount) {
 					plr = egg;
-					egg_bool = false;
-					if (dist2 < 1.5f) {
+					not_chasing_egg = false;
+					if (egg_dist < 1.5f) {
 						localspd *= 10;
 					} 
 				}
 			}
 			
 			
-			Vector3 randomPath = new Vector3(0,0,0);
+			Vector3 offset = new Vector3(0,0,0);
 			
-			if (egg_bool) {
+			if (not_chasing_egg) {
 				// The formation offset grows with size: scaler.x 0.9 gives about 3, and it is
 				// capped at 7. At the starting scale 0.8 it is 0, so there is no offset.
-				float ddist = (scaler.x-0.8f)*30;
-				if(ddist > 7)
-				   ddist = 7;
+				float offset_dist = (scaler.x-0.8f)*30;
+				if(offset_dist > 7)
+				   offset_dist = 7;
 				
-				if (dist > ddist && ddist>0) {
+				if (dist > offset_dist && offset_dist>0) {
 					// ideal distance
 					switch(id) {
 						case 1: // left
-						    randomPath.x -= 1 * ddist;
-							randomPath.y -= 0.5f * ddist;
+						    offset.x -= 1 * offset_dist;
+							offset.y -= 0.5f * offset_dist;
 							break;
 						case 2: // right
-							randomPath.x += 1 * ddist;
-							randomPath.y -= 0.5f * ddist;
+							offset.x += 1 * offset_dist;
+							offset.y -= 0.5f * offset_dist;
 							break;
 						case 3: // up
-							randomPath.y += 1 * ddist;
+							offset.y += 1 * offset_dist;
 							break;
 					}
 				}
 			}
 			
-			Vector3 velo = new Vector3(-(transform.position.x-plr.transform.position.x-randomPath.x), -(transform.position.y-plr.transform.position.y-randomPath.y),0);
+			Vector3 velo = new Vector3(-(transform.position.x-plr.transform.position.x-offset.x), -(transform.position.y-plr.transform.position.y-offset.y),0);
 			velo.Normalize();
 			velo *= localspd;
 			
-			if (egg_bool) {
+			if (not_chasing_egg) {
 				if(dist < 6 || Game.invinsible_timer > 0.01f) { // What do we do when target is somewhere else
 					Vector3 target_scale = plr.transform.localScale;
 					// The enemy flees a target at least 0.3 larger, and always flees, at a fifth
@@ -145,10 +145,10 @@ public class Enemy : MonoBehaviour {
 	void OnCollisionEnter(Collision collision) {
 		if(collision.gameObject.tag == "Friend") {
 		
-			Vector3 smaller = transform.localScale;
+			Vector3 own_scale = transform.localScale;
 			// An enemy dies if it is no more than 0.2 larger than the friend; otherwise it loses
 			// the friend's scale divided by 1.75.
-			if(smaller.x <= collision.gameObject.transform.localScale.x + 0.2f) {
+			if(own_scale.x <= collision.gameObject.transform.localScale.x + 0.2f) {
 				misc.DieEffect(gameObject);
 				
 				Game.score += 5;

@@ -36,19 +36,19 @@ public class EnemySpawn : MonoBehaviour {
 		}
 		
 		if(amount > 0) {
-			GameObject near = misc.NearestWithTag("Friend");
+			GameObject near_friend = misc.NearestWithTag("Friend");
 			float dist = 999;
-			if(near != null) {
-				dist = Vector3.Distance(transform.position, near.transform.position );
+			if(near_friend != null) {
+				dist = Vector3.Distance(transform.position, near_friend.transform.position );
 			}
 			// A spawn waits until no friend or enemy is within 1 unit, so new enemies do not
 			// appear inside others.
 			if (dist > 1.0f) {
 				
 				dist = 999;
-				GameObject near2 = misc.NearestWithTag("Enemy");
-				if(near2 != null) {
-					dist = Vector3.Distance(transform.position, near2.transform.position );
+				GameObject near_enemy = misc.NearestWithTag("Enemy");
+				if(near_enemy != null) {
+					dist = Vector3.Distance(transform.position, near_enemy.transform.position );
 				}
 				if (dist > 1.0f) {
 					timer = 0;

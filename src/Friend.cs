@@ -98,17 +98,17 @@ public class Friend : MonoBehaviour {
 	void OnCollisionEnter(Collision collision) {
 		if(collision.gameObject.tag == "Enemy") {
 			
-			Vector3 smaller = transform.localScale;
+			Vector3 own_scale = transform.localScale;
 			// Friends die only when not invincible; the last-enemy bonus of 100 comes only when the
 			// hit also kills the enemy.
-			if(smaller.x <= collision.gameObject.transform.localScale.x + 0.2f) {
+			if(own_scale.x <= collision.gameObject.transform.localScale.x + 0.2f) {
 				if(Game.invinsible_timer <= 0) {
 					misc.DieEffect(gameObject);
 				}
 				
 				// The colliding enemy may still be counted here, so a count of 1 or fewer means it
 				// is the last enemy.
-				if(misc.CountTags("Enemy") <= 1 && collision.gameObject.transform.localScale.x <= smaller.x + 0.2f) {
+				if(misc.CountTags("Enemy") <= 1 && collision.gameObject.transform.localScale.x <= own_scale.x + 0.2f) {
 					Game.score += 100;
 				}
 			}

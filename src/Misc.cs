@@ -5,7 +5,7 @@ using UnityEngine;
 			
 		}
 		
-		public void DieEffect(GameObject gameObject) {
+		public void DieEffect(GameObject victim) {
 			
 			// Particle FX
 			GameObject FX = GameObject.Find("DieFX");
@@ -13,7 +13,7 @@ using UnityEngine;
 			// position.
 			Rigidbody clone = (Rigidbody) Instantiate(FX.rigidbody, transform.position, transform.rotation);
 			Destroy(clone.gameObject, 2); // deletes FX
-			Destroy(gameObject);
+			Destroy(victim);
 		}
 		
 		public void RandomVel() {
@@ -31,9 +31,9 @@ using UnityEngine;
 			foreach (GameObject item in array) {
 				Vector3 temp = item.transform.position - transform.position;
 				// Squared distance in x and y only; z is ignored and the square root is not taken.
-				float nearest_distance = temp.x * temp.x + temp.y * temp.y;
-				if(nearest_distance < min) {
-					min = nearest_distance;
+				float sqr_distance = temp.x * temp.x + temp.y * temp.y;
+				if(sqr_distance < min) {
+					min = sqr_distance;
 					nearest = item;
 				}
 			}
