@@ -103,10 +103,6 @@ public class Game : MonoBehaviour {
 				guiScore.enabled = false;
 				
 				guiFinalScore.enabled = false;
-				if(delay <= 0)
-					guiStartGame.enabled = true;
-				else
-					guiStartGame.enabled = true;
 				guiGameOver.enabled = false;
 
 				
