@@ -60,7 +60,7 @@ namespace UnityEngine {
 				string level = pending;
 				pending = null;
 				foreach (GameObject o in objects.ToList()) {
-					if (o.transform.up is null && !kept.Contains(o))
+					if (o.transform.parentTransform is null && !kept.Contains(o))
 						Kill(o);
 				}
 				Load(level);

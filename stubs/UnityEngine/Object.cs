@@ -58,7 +58,7 @@ namespace UnityEngine {
 				if (copy is Transform) {
 					go.transform = (Transform)copy;
 					go.transform.children = new List<Transform>();
-					go.transform.up = null;
+					go.transform.parentTransform = null;
 					go.transform.parent = parent;
 				}
 			}
@@ -99,7 +99,7 @@ namespace UnityEngine {
 
 		// Active, not destroyed, and under active parents: what the scene holds.
 		internal bool live {
-			get { return !destroyed && active && (transform.up is null || transform.up.gameObject.live); }
+			get { return !destroyed && active && (transform.parentTransform is null || transform.parentTransform.gameObject.live); }
 		}
 
 		public T AddComponent<T>() where T : Component, new() {
@@ -165,35 +165,35 @@ namespace UnityEngine {
 
 	// A child's position and scale follow its parent's; rotation is kept but not applied.
 	public class Transform : Component {
-		internal Transform up;
+		internal Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 		public Vector3 localScale = new Vector3(1, 1, 1);
 		public Quaternion rotation;
 
 		public Transform parent {
-			get { return up; }
+			get { return parentTransform; }
 			set {
-				if (!(up is null))
-					up.children.Remove(this);
-				up = value;
-				if (!(up is null))
-					up.children.Add(this);
+				if (!(parentTransform is null))
+					parentTransform.children.Remove(this);
+				parentTransform = value;
+				if (!(parentTransform is null))
+					parentTransform.children.Add(this);
 			}
 		}
 
 		public Vector3 lossyScale {
-			get { return up is null ? localScale : Vector3.Scale(up.lossyScale, localScale); }
+			get { return parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
 		}
 
 		public Vector3 position {
-			get { return up is null ? localPosition : up.position + Vector3.Scale(up.lossyScale, localPosition); }
+			get { return parentTransform is null ? localPosition : parentTransform.position + Vector3.Scale(parentTransform.lossyScale, localPosition); }
 			set {
-				if (up is null) {
+				if (parentTransform is null) {
 					localPosition = value;
 				}
 				else {
-					Vector3 s = up.lossyScale, d = value - up.position;
+					Vector3 s = parentTransform.lossyScale, d = value - parentTransform.position;
 					localPosition = new Vector3(d.x / s.x, d.y / s.y, d.z / s.z);
 				}
 			}
